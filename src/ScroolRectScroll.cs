@@ -1,0 +1,31 @@
+using UnityEngine;
+
+
+
+public class ScroolRectScroll : MonoBehaviour
+
+{
+
+
+
+    void Start()
+
+    {
+
+
+
+    }
+
+
+
+    void Update()
+
+    {
+
+
+
+    }
+
+
+
+}
