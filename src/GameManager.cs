@@ -176,11 +176,7 @@ public class GameManager : MonoBehaviour
 
     {
 
-
-
-
-
-
+        player = loader;
 
     }
 

@@ -38,6 +38,7 @@ public class TrafficSpawner : MonoBehaviour
         StartCoroutine(CoinSpawCoRoutine());
         StartCoroutine(TreesandStonesSpawnCoRoutine());
         StartCoroutine(PowerUpCoroutine());
+        StartCoroutine(CheckDistance());
 
     }
 

@@ -1,4 +1,3 @@
-using Cinemachine;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -52,6 +51,16 @@ public class TriggerController : MonoBehaviour
             // Freezes the car body before game over runs.
             GetComponent<Rigidbody>().isKinematic=true;
             GameManager.instance.GameOver();
+        }
+    }
+    private void OnCollisionEnter(Collision collision)
+    {
+        // The crash runs once; a later contact finds the chassis gone and the points already counted.
+        if (collision.gameObject.CompareTag("Traffic") && !isDestroyed)
+        {
+            isDestroyed = true;
+            GetHit(collision);
+            FirstPersonGameEnding();
         }
     }
     private void GetHit(Collision collision)

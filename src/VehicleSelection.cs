@@ -184,6 +184,7 @@ public class VehicleSelection : MonoBehaviour
     /// </summary>
     void setGameObjectActive(GameObject[] mlist, int n)
     {
+        setAllGameObjectFalse(mlist);
         mlist[n].gameObject.SetActive(true);
         vehicles[n].SetActive(true);
     }
@@ -206,7 +207,7 @@ public class VehicleSelection : MonoBehaviour
     IEnumerator waitforback()
     {
         yield return new WaitForSeconds(1);
-        SceneManager.LoadSceneAsync("Main Menu");
+        SceneManager.LoadSceneAsync("MainMenu");
         check = false;
         StopCoroutine(waitforback());
     }
