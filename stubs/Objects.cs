@@ -23,7 +23,8 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)(Object)Host.Clone(Root(original), position, rotation);
         public static void Destroy(Object obj, float t = 0) => Host.doomed.Add((obj, Time.time + t));
         public static void DontDestroyOnLoad(Object target) => Root(target).transform.root.gameObject.keep = true;
-        public static T FindObjectOfType<T>() where T : Object => Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object => Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
         static GameObject Root(Object o) => o as GameObject ?? ((Component)o).gameObject;
     }
 
