@@ -190,8 +190,8 @@ public class TrafficSpawner : MonoBehaviour
                     spawwnedTrafficCars[trafficCarRandom].SetActive(true);
                     spawwnedTrafficCars[trafficCarRandom].GetComponent<TrafficCarScript>().enemyHealth = 100f;
                     spawwnedTrafficCars[trafficCarRandom].GetComponent<TrafficCarScript>().laneIndex = laneIndex[trafficCarRandom];
-                    activeVehicles.Add(spawwnedTrafficCars[trafficCarRandom].transform);
                     CarSpawnFun(spawwnedTrafficCars[trafficCarRandom].transform);
+                    activeVehicles.Add(spawwnedTrafficCars[trafficCarRandom].transform);
                 }
             }
         }
