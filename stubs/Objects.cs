@@ -209,8 +209,8 @@ namespace UnityEngine
         public Color GetColor(string name) => colors[name];
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
+    public enum ForceMode { Force }
+    public enum RigidbodyConstraints { None }
 
     public class Rigidbody : Component
     {
@@ -221,14 +221,8 @@ namespace UnityEngine
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
-        // A force acts over one physics step; the other modes act at once.
-        public void AddRelativeForce(Vector3 force, ForceMode mode)
-        {
-            Vector3 f = transform.rotation * force;
-            velocity = velocity + (mode == ForceMode.Force ? f * Time.fixedDeltaTime / mass
-                : mode == ForceMode.Acceleration ? f * Time.fixedDeltaTime
-                : mode == ForceMode.Impulse ? f / mass : f);
-        }
+        // A force, given in the body's own axes, acts over one physics step.
+        public void AddRelativeForce(Vector3 force, ForceMode mode) => velocity = velocity + transform.rotation * force * Time.fixedDeltaTime / mass;
     }
 
     public class Collider : Behaviour { }

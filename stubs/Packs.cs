@@ -20,8 +20,8 @@ public class RCC_CarControllerV3 : MonoBehaviour
 
 public class RCC_Camera : MonoBehaviour
 {
-    public enum CameraMode { TPS, FPS, WHEEL, FIXED, CINEMATIC, TOP }
-    public CameraMode cameraMode = CameraMode.TPS;
+    public enum CameraMode { Behind, WHEEL }
+    public CameraMode cameraMode = CameraMode.Behind;
 }
 
 public class RCC_Chassis : MonoBehaviour { }

@@ -25,7 +25,7 @@ namespace UnityEngine.EventSystems
 {
     public class BaseEventData { }
     public class PointerEventData : BaseEventData { }
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, BeginDrag = 13, EndDrag = 14 }
+    public enum EventTriggerType { PointerClick, Drag, EndDrag }
 
     /// <summary>The event system calls OnDrag / OnEndDrag (here the host does); each runs the entries of its type.</summary>
     public class EventTrigger : MonoBehaviour
