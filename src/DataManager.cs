@@ -81,7 +81,7 @@ public class DataManager : MonoBehaviour
         if (File.Exists(path))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
-            FileStream file = File.Open(path, FileMode.Open);
+            using FileStream file = File.Open(path, FileMode.Open);
 
             PlayerData playerData = (PlayerData)binaryFormatter.Deserialize(file);
             file.Close();

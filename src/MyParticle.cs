@@ -16,8 +16,7 @@ public class MyParticle : MonoBehaviour
     public GameObject yellowball;
 
     /// <summary>
-    /// Only one clone is tracked. Each DestroyClone removes whatever clone holds when its wait
-    /// ends.
+    /// The newest clone. Each DestroyClone removes the clone it was started with.
     /// </summary>
     GameObject clone;
 
@@ -35,7 +34,7 @@ public class MyParticle : MonoBehaviour
             {
                 Destroy(other.gameObject);
                 clone = Instantiate(yellowball, new Vector3(other.transform.position.x, other.transform.position.y + 1, other.transform.position.z - 5), Quaternion.identity);
-                StartCoroutine(DestroyClone());
+                StartCoroutine(DestroyClone(clone));
                 
             }
             else
@@ -51,7 +50,7 @@ public class MyParticle : MonoBehaviour
             {
                 Destroy(other.gameObject);
                 clone=Instantiate(blueball, new Vector3(other.transform.position.x, other.transform.position.y + 1, other.transform.position.z - 5), Quaternion.identity);
-                StartCoroutine(DestroyClone());
+                StartCoroutine(DestroyClone(clone));
             }
             else
             {
@@ -65,7 +64,7 @@ public class MyParticle : MonoBehaviour
             {
                 Destroy(other.gameObject);
                 clone=Instantiate(redball, new Vector3(other.transform.position.x, other.transform.position.y + 1, other.transform.position.z - 5), Quaternion.identity);
-                StartCoroutine(DestroyClone());
+                StartCoroutine(DestroyClone(clone));
             }
             else
             {
@@ -73,7 +72,7 @@ public class MyParticle : MonoBehaviour
             }
         }
     }
-    IEnumerator DestroyClone(){
+    IEnumerator DestroyClone(GameObject clone){
         yield return new WaitForSeconds(0.5f);
         Destroy(clone);
     }

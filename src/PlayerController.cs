@@ -60,7 +60,7 @@ public class PlayerController : MonoBehaviour
     {
         // Sideways velocity is overridden each frame with hr while a lane change runs.
         rb.velocity = new Vector3(hr,rb.velocity.y, rb.velocity.z);
-        rb.transform.rotation = Quaternion.Lerp(rb.rotation, Quaternion.Euler(rb.rotation.x, yRotation, zRotation), Time.deltaTime * 10f);
+        rb.transform.rotation = Quaternion.Lerp(rb.rotation, Quaternion.Euler(rb.rotation.eulerAngles.x, yRotation, zRotation), Time.deltaTime * 10f);
 
         // laneIndex runs 1..3 and is used as laneIndex-1 into the lane points, so three lane
         // points are required.

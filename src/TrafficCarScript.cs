@@ -42,7 +42,7 @@ public class TrafficCarScript : MonoBehaviour
     {
         if (GameManager.instance.isGameOver) { return; }
 
-        rb.transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(transform.rotation.x, steerInput, zRotation), Time.deltaTime * 10);
+        rb.transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(transform.rotation.eulerAngles.x, steerInput, zRotation), Time.deltaTime * 10);
 
         rb.velocity = new Vector3(steerInput, 0, speed);
 
@@ -122,6 +122,7 @@ public class TrafficCarScript : MonoBehaviour
         if(steerInput != 0)
         {
             steerInput = 0;
+            zRotation = 0;
         }
         transform.position = new Vector3 (instantiatePoint.position.x, transform.position.y, transform.position.z);
     }

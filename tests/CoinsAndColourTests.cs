@@ -118,8 +118,10 @@ public class CoinsAndColourTests : HostTest
         Assert.False(ball);
         var effect = Object.FindObjectsOfType<Transform>().Single(t => t.name == "YellowEffect(Clone)");
         Assert.Equal(new Vector3(1, 3, 5), effect.position);
-        Host.Run(0.5f);
+        particle.gameObject.SendMessage("OnTriggerEnter", Other("yellow"));
+        Host.Run(0.55f);
         Assert.False(effect);
+        Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name == "YellowEffect(Clone)");
 
         manager.pausePanel.SetActive(true);
         particle.gameObject.SendMessage("OnTriggerEnter", Other("red"));

@@ -42,6 +42,10 @@ public class DrivingTests : HostTest
         Host.Run(1);
         Assert.Equal(Vector3.Distance(car.transform.position, manager.playerInstantiatePoint.position), player.distance, 3);
         Assert.True(player.distance > 19);
+
+        car.transform.rotation = Quaternion.Euler(10, 0, 0);
+        Host.Run(0.5f);
+        Assert.Equal(10, car.transform.rotation.eulerAngles.x, 1);
     }
 
     [Fact]
