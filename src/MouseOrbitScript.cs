@@ -135,8 +135,6 @@ public class MouseOrbitScript : MonoBehaviour
             // speed.
             x += 0.1f * xSpeed * 0.02f;
 
-            y = y;
-
             y = ClampAngle(y, yMinLimit, yMaxLimit);
 
             rotation = Quaternion.Euler(y, x, 0);

@@ -96,7 +96,7 @@ public class PlayerController : MonoBehaviour
 
 
             laneIndex++;
-            hr = -10; ;
+            hr = -10;
             rcc.steerInput = -1;
             isreached = false;
             

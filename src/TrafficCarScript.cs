@@ -82,7 +82,7 @@ public class TrafficCarScript : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(Random.Range(5, 15));
-            int randSteer = Random.Range(00, 100);
+            int randSteer = Random.Range(0, 100);
 
             if (randSteer % 2 == 0 && laneIndex > 0)
             {

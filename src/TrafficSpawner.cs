@@ -228,8 +228,7 @@ public class TrafficSpawner : MonoBehaviour
             {
 
                 Vector3 distance = car.position - item.position;
-                var distancez = distance.z;
-                if (Mathf.Abs(distancez) < 40)
+                if (Mathf.Abs(distance.z) < 40)
                 {
 
                     item.position = new Vector3(item.position.x, item.position.y, item.position.z + Random.Range(80, 150));
@@ -322,8 +321,6 @@ public class TrafficSpawner : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
 
-        int i = go.transform.childCount;
-
         // Unparenting lowers childCount, so GetChild(0) is always the next piece and the loop ends
         // when none remain.
         while (go.transform.childCount != 0)
@@ -393,7 +390,7 @@ public class TrafficSpawner : MonoBehaviour
 
             int laneRand = Random.Range(0, laneMidPoint.Count);
 
-            GameObject powerUpGameObject = Instantiate(powerUp[rnd], new Vector3(laneMidPoint[laneRand].position.x, powerUp[rnd].transform.position.y, player.transform.position.z + Random.Range(200f, 500f)), Quaternion.identity);
+            Instantiate(powerUp[rnd], new Vector3(laneMidPoint[laneRand].position.x, powerUp[rnd].transform.position.y, player.transform.position.z + Random.Range(200f, 500f)), Quaternion.identity);
         }
 
     }
