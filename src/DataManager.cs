@@ -12,7 +12,7 @@ public class DataManager : MonoBehaviour
 	// Use this for initialization
 	void Awake ()
     {
-        path = Application.persistentDataPath + "/" + Application.identifier.ToString() + ".txt";
+        path = Application.persistentDataPath + "/" + Application.identifier + ".txt";
 
         if (Instance == null)
         {

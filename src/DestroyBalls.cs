@@ -67,7 +67,6 @@ public class DestroyBalls : MonoBehaviour
 
     void CountTheScore()
     {
-        // Prefixing string.Empty gives the same text as ToString alone.
-        GameManager.instance.showpoint.text = string.Empty + GameManager.instance.getpoint.ToString();
+        GameManager.instance.showpoint.text = GameManager.instance.getpoint.ToString();
     }
 }

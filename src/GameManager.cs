@@ -252,7 +252,7 @@ ispause = true;
 
         Save();
         
-showpoint.text = string.Empty + getpoint;
+showpoint.text = getpoint.ToString();
 
 
 
