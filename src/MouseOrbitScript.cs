@@ -188,22 +188,22 @@ public class MouseOrbitScript : MonoBehaviour
         // Needs an EventTrigger in the scene; without one this throws at Start.
         EventTrigger trigger = FindObjectOfType<EventTrigger>();
 
-        EventTrigger.Entry entry = new EventTrigger.Entry();
+        EventTrigger.Entry dragEntry = new EventTrigger.Entry();
 
-        EventTrigger.Entry entry_1 = new EventTrigger.Entry();
+        EventTrigger.Entry endDragEntry = new EventTrigger.Entry();
 
-        entry.eventID = EventTriggerType.Drag;
+        dragEntry.eventID = EventTriggerType.Drag;
 
-        entry_1.eventID = EventTriggerType.EndDrag;
+        endDragEntry.eventID = EventTriggerType.EndDrag;
 
-        entry.callback.AddListener((data) => { OnPointerDrag((PointerEventData)data); });
+        dragEntry.callback.AddListener((data) => { OnPointerDrag((PointerEventData)data); });
 
-        entry_1.callback.AddListener((data) => { OnEndDrag((PointerEventData)data); });
+        endDragEntry.callback.AddListener((data) => { OnEndDrag((PointerEventData)data); });
 
         // Drag sets isDrag and end drag clears it, switching between manual orbit and auto-rotate.
-        trigger.triggers.Add(entry);
+        trigger.triggers.Add(dragEntry);
 
-        trigger.triggers.Add(entry_1);
+        trigger.triggers.Add(endDragEntry);
 
     }
 

@@ -284,33 +284,33 @@ public class TrafficSpawner : MonoBehaviour
     /// </summary>
     public void DestroySpecifCar(string name, Vector3 collidingCarVelocity, Vector3 direction, Vector3 positionOfVehicle)
     {
-        var name1 = name.Split('(');
-        int index = int.Parse(name1[0]) - 1;
+        var nameParts = name.Split('(');
+        int index = int.Parse(nameParts[0]) - 1;
 
-        GameObject gameObjectVar = Instantiate(trafficCars[index], positionOfVehicle, Quaternion.identity);
+        GameObject carCopy = Instantiate(trafficCars[index], positionOfVehicle, Quaternion.identity);
 
-        gameObjectVar.GetComponent<TrafficCarScript>().isDestroyed = true;
+        carCopy.GetComponent<TrafficCarScript>().isDestroyed = true;
 
         // The copy and its first child lose the traffic tag and layer, so tag- or layer-based
         // checks no longer match them.
-        gameObjectVar.tag = "Untagged";
-        Rigidbody rb = gameObjectVar.GetComponent<Rigidbody>();
+        carCopy.tag = "Untagged";
+        Rigidbody rb = carCopy.GetComponent<Rigidbody>();
         rb.constraints = RigidbodyConstraints.None;
 
         // Set the layer mask
-        gameObjectVar.layer = LayerMask.NameToLayer("Default");
+        carCopy.layer = LayerMask.NameToLayer("Default");
         // Set the layer mask of the first child object
-        gameObjectVar.transform.GetChild(0).gameObject.layer = LayerMask.NameToLayer("Default");
+        carCopy.transform.GetChild(0).gameObject.layer = LayerMask.NameToLayer("Default");
 
         rb.mass = 500;
         rb.drag = 1;
         // direction is a local-space contact point. It is used both as Euler angles and as the
         // force vector.
-        gameObjectVar.transform.rotation = Quaternion.Euler(direction);
+        carCopy.transform.rotation = Quaternion.Euler(direction);
         // Apply force
 
         rb.AddRelativeForce(direction * Time.deltaTime, ForceMode.Force);
-        StartCoroutine(Wait(gameObjectVar));
+        StartCoroutine(Wait(carCopy));
 
     }
     /// <summary>
