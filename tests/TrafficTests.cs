@@ -68,6 +68,8 @@ public class TrafficTests : HostTest
     {
         var manager = StartGame();
         var traffic = Spawner().activeVehicles[0].GetComponent<TrafficCarScript>();
+        // No car is spawned or hidden from here on, so no new car can land beside this one.
+        Spawner().StopAllCoroutines();
         var wheel = traffic.wheelObjs[0];
         Vector3 start = traffic.transform.position, wheelFacing = wheel.forward;
         traffic.laneIndex = 1;
